@@ -350,7 +350,7 @@ namespace ForestGammeltroll
                 sb.AppendLine($"{pad}{label} = {FormatScalar(value)}");
                 return;
             }
-            if (vt.Namespace == "UnityEngine")
+            if (vt.Namespace == "UnityEngine" && !(value is IList))
             {
                 // UnityEngine types such as Vector3 or Color are written with their own ToString.
                 sb.AppendLine($"{pad}{label} = {value}");
