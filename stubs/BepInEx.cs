@@ -46,7 +46,6 @@ namespace BepInEx
 
     public class PluginInfo
     {
-        public BepInPlugin Metadata;
     }
 
     public static class Paths
@@ -79,7 +78,7 @@ namespace BepInEx.Bootstrap
         public static BaseUnityPlugin Load(Type type)
         {
             BepInPlugin metadata = type.GetCustomAttribute<BepInPlugin>();
-            PluginInfos[metadata.GUID] = new PluginInfo { Metadata = metadata };
+            PluginInfos[metadata.GUID] = new PluginInfo();
             return (BaseUnityPlugin)new GameObject(metadata.Name).AddComponent(type);
         }
     }

@@ -130,7 +130,7 @@ namespace UnityEngine
             set => localPosition = m_parent ? value - m_parent.position : value;
         }
 
-        public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
+        public IEnumerator GetEnumerator() => children.GetEnumerator();
     }
 
     public class MonoBehaviour : Component
@@ -167,7 +167,7 @@ namespace UnityEngine
     public struct Vector3 : IFormattable
     {
         public float x, y, z;
-        public static readonly Vector3 zero = new Vector3(), one = new Vector3(1, 1, 1);
+        public static readonly Vector3 one = new Vector3(1, 1, 1);
 
         public Vector3(float x, float y, float z)
         {
