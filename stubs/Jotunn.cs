@@ -1,7 +1,6 @@
 // Stand-in for Jotunn: its logger, prefab and command managers and console commands.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using Jotunn.Entities;
 using UnityEngine;
 using Object = UnityEngine.Object;
@@ -40,8 +39,12 @@ namespace Jotunn.Managers
 
         public void AddPrefab(GameObject prefab) => prefabs[prefab.name] = prefab;
 
-        public GameObject GetPrefab(string name) =>
-            prefabs.TryGetValue(name, out GameObject prefab) ? prefab : Cache.GetPrefabs(typeof(GameObject)).TryGetValue(name, out Object vanilla) ? (GameObject)vanilla : null;
+        public GameObject GetPrefab(string name)
+        {
+            if (prefabs.TryGetValue(name, out GameObject prefab))
+                return prefab;
+            return Cache.GetPrefabs(typeof(GameObject)).TryGetValue(name, out Object vanilla) ? (GameObject)vanilla : null;
+        }
 
         public GameObject CreateClonedPrefab(string name, string baseName)
         {
@@ -56,8 +59,11 @@ namespace Jotunn.Managers
             public static Dictionary<string, Object> GetPrefabs(Type type)
             {
                 Dictionary<string, Object> found = new Dictionary<string, Object>();
-                foreach (Object o in Resources.FindObjectsOfTypeAll(type).Where(o => !found.ContainsKey(o.name)))
-                    found[o.name] = o;
+                foreach (Object o in Resources.FindObjectsOfTypeAll(type))
+                {
+                    if (!found.ContainsKey(o.name))
+                        found[o.name] = o;
+                }
                 return found;
             }
         }

@@ -300,8 +300,18 @@ namespace UnityEngine
 
         // As in Unity, a texture's scale and offset are the vector "<name>_ST".
         private Vector4 TextureST(int id) => Get(Shader.PropertyToID(Shader.IdToName(id) + "_ST"), new Vector4(1, 1, 0, 0));
-        public Vector2 GetTextureScale(int id) => new Vector2(TextureST(id).x, TextureST(id).y);
-        public Vector2 GetTextureOffset(int id) => new Vector2(TextureST(id).z, TextureST(id).w);
+
+        public Vector2 GetTextureScale(int id)
+        {
+            Vector4 st = TextureST(id);
+            return new Vector2(st.x, st.y);
+        }
+
+        public Vector2 GetTextureOffset(int id)
+        {
+            Vector4 st = TextureST(id);
+            return new Vector2(st.z, st.w);
+        }
 
         public void SetColor(string name, Color value) => values[Shader.PropertyToID(name)] = value;
         public void SetVector(string name, Vector4 value) => values[Shader.PropertyToID(name)] = value;

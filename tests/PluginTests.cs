@@ -12,7 +12,7 @@ using Plugin = ForestGammeltroll.ForestGammeltroll;
 [Collection("Game")]
 public class PluginTests
 {
-    private static readonly GameObject Troll = PrefabManager.Instance.GetPrefab("Troll");
+    private static GameObject Troll => PrefabManager.Instance.GetPrefab("Troll");
 
     [Fact]
     public void LoadBindsSettingsRegistersCommandsAndMakesTheCreature()
