@@ -300,6 +300,7 @@ namespace ForestGammeltroll
             foreach ((string field, GameObject item) in items)
             {
                 ctx.Sb.AppendLine($"  [{field}] {item.name}");
+                ctx.CurrentRoot = item;
                 ItemDrop itemDrop = item.GetComponent<ItemDrop>();
                 if (itemDrop)
                     DumpFields(ctx, itemDrop, itemDrop.GetType(), "      ", 0, follow: false, "");

@@ -97,7 +97,18 @@ public class PluginTests
     [Fact]
     public void DumpCommandWritesEverySection()
     {
-        new Terminal().TryRunCommand("fgt_dump");
+        Humanoid gammel = ForestTrollCreature.Prefab.GetComponent<Humanoid>();
+        GameObject bomb = new GameObject("troll_bomb");
+        bomb.AddComponent<DeathItem>().m_destroyEffect = new GameObject("fx_bomb_destroy");
+        gammel.m_randomWeapon = new[] { bomb };
+        try
+        {
+            new Terminal().TryRunCommand("fgt_dump");
+        }
+        finally
+        {
+            gammel.m_randomWeapon = new GameObject[0];
+        }
         string dump = File.ReadAllText(Path.Combine(Paths.BepInExRootPath, PrefabDumper.DumpFileName));
         string candidates = dump.Substring(0, dump.IndexOf("SPAWN REFERENCES"));
 
@@ -111,5 +122,11 @@ public class PluginTests
         Assert.Contains("Linked prefab: Troll_ragdoll  (via ForestGammeltroll.m_deathEffects.m_effectPrefabs[0].m_prefab)", dump);
         Assert.Contains("COMPARISON: regular Troll", dump);
         Assert.Contains("[m_defaultItems] troll_punch", dump);
+        Assert.Contains("Linked prefab: fx_bomb_destroy  (via troll_bomb.m_destroyEffect)", dump);
+    }
+
+    private class DeathItem : ItemDrop
+    {
+        public GameObject m_destroyEffect;
     }
 }
