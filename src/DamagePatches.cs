@@ -1,4 +1,3 @@
-using ForestGammeltroll;
 using HarmonyLib;
 
 namespace ForestGammeltroll
