@@ -46,7 +46,7 @@ namespace ForestGammeltroll
                 sb.AppendLine($"ForestGammeltroll prefab dump - Valheim {GameVersionString()} - {DateTime.Now:yyyy-MM-dd HH:mm:ss}");
                 sb.AppendLine();
 
-                // Phase 0: all character prefabs with "troll" or "gammel" in prefab or display name.
+                // All character prefabs with "troll" or "gammel" in prefab or display name.
                 List<GameObject> candidates = PrefabManager.Cache.GetPrefabs(typeof(Character)).Values
                     .OfType<Character>()
                     .Select(c => c.gameObject)
