@@ -25,11 +25,11 @@ namespace ForestGammeltroll
                 if (!forestPrefab || Random.Range(0f, 100f) >= ForestGammeltroll.SpawnChance.Value)
                     return;
 
-                SpawnSystem.SpawnData local = critter.Clone();
-                local.m_prefab = forestPrefab;
+                SpawnSystem.SpawnData forestSpawn = critter.Clone();
+                forestSpawn.m_prefab = forestPrefab;
                 if (!ForestGammeltroll.AllowStars.Value)
-                    local.m_maxLevel = 1;
-                critter = local;
+                    forestSpawn.m_maxLevel = 1;
+                critter = forestSpawn;
                 LastSpawnSwapped = true;
                 Jotunn.Logger.LogInfo($"Spawn swap: Troll -> {forestPrefab.name} at {spawnPoint:F0} " +
                                       $"(zone {ZoneSystem.GetZone(spawnPoint)}, chance {ForestGammeltroll.SpawnChance.Value}%)");
